@@ -44,6 +44,7 @@ public static class Engine
         doomed.ForEach(o => o.destroyed = true);
         doomed.Clear();
         scene.RemoveAll(g => g.Gone);
+        started.RemoveWhere(behaviour => behaviour.Gone);
         Input.EndFrame();
     }
 
