@@ -60,7 +60,7 @@ public class FPSShooter : MonoBehaviour
             timeToCharge = 0;
         }
         //Mostramos el porcentaje de la barra
-        chargeBar.GetComponent<Image>().fillAmount = timeToCharge/2.0f;
+        chargeBar.GetComponent<Image>().fillAmount = timeToCharge/timeRequieredShoot;
     }
 
     /// <summary>
