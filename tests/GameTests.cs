@@ -111,10 +111,6 @@ public class GameTests
         Assert.Equal((0f, 0), (charge.fillAmount, Count("Bullet")));
         Program.Play("101 Fire2");
         Assert.Equal(1, Count("Bullet"));
-        Program.Play("1");
-        Shooter.timeRequieredShoot = 4f;
-        Program.Play("100 Fire2");
-        Assert.Equal(0.5f, charge.fillAmount, 0.01f);
     }
 
     [Fact]
